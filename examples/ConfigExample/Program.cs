@@ -1,0 +1,26 @@
+using System;
+using Configuration;
+
+namespace ConfigExample
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			Config config = new Config();
+			if (!config.load(args[0]))
+			{
+				Console.WriteLine(config.ErrorMessage);
+				return 1;
+			}
+
+			if (args.Length > 1)
+			{
+				config.ScriptPath = args[1];
+			}
+
+			Console.WriteLine(config.ScriptPath);
+			return 0;
+		}
+	}
+}
