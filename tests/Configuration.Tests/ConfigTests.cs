@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Configuration;
 using Xunit;
 
 namespace Configuration.Tests
