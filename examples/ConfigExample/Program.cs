@@ -7,6 +7,12 @@ namespace ConfigExample
 	{
 		public static int Main(string[] args)
 		{
+			if (args.Length == 0)
+			{
+				Console.WriteLine("usage: ConfigExample FILE [NEW_SCRIPT_PATH]");
+				return 1;
+			}
+
 			Config config = new Config();
 			if (!config.load(args[0]))
 			{

@@ -45,6 +45,8 @@ namespace Configuration.Tests
 			Config config = new Config();
 			Assert.True(config.loadXml(Xml));
 			Assert.Equal("second", config.getConfigInnerText("I_CAT", "Tools", "Tool[2]"));
+			config.ScriptPath = "other.py";
+			Assert.Equal("other.py", config.ScriptPath);
 		}
 
 		[Fact]
@@ -80,6 +82,8 @@ namespace Configuration.Tests
 		{
 			loaded().setConfigAttributeValue("2", "version", "I_CAT");
 			Assert.Equal("2", loaded().getConfigAttributeValue("version", "I_CAT"));
+			loaded().setConfigAttributeValue("new", "added", "I_CAT");
+			Assert.Equal("new", loaded().getConfigAttributeValue("added", "I_CAT"));
 		}
 
 		[Fact]
@@ -97,8 +101,12 @@ namespace Configuration.Tests
 		}
 
 		[Fact]
-		public void MalformedXmlFailsWithErrorMessage()
+		public void MalformedOrMissingFileFailsWithErrorMessage()
 		{
+			Config missing = new Config();
+			Assert.False(missing.load(Path.Combine(folder, "missing.xml")));
+			Assert.False(string.IsNullOrEmpty(missing.ErrorMessage));
+
 			File.WriteAllText(file, "<I_CAT><ScriptPath>");
 			Config fromFile = new Config();
 			Assert.False(fromFile.load(file));
@@ -116,6 +124,7 @@ namespace Configuration.Tests
 			Assert.Equal("", config.getConfigInnerText("I_CAT", "Missing"));
 			Assert.Equal("", config.getConfigAttributeValue("version", "I_CAT", "Missing"));
 			Assert.Equal("", config.getConfigAttributeValue("missing", "I_CAT"));
+			Assert.Equal("", config.getSubNodeAttributebyIndex(0, "Tool", "missing", "I_CAT", "Tools"));
 		}
 
 		[Fact]

@@ -43,7 +43,7 @@ namespace Configuration
             {
                 doc.Load(configPath);
             }
-            catch (XmlException error)
+            catch (Exception error) when (error is XmlException || error is System.IO.IOException || error is UnauthorizedAccessException)
             {
                 this.errorMessage = error.Message;
                 return false;
@@ -142,7 +142,10 @@ namespace Configuration
             }
 
             node.InnerText = innerText;
-            doc.Save(configPath);
+            if (configPath != null)
+            {
+                doc.Save(configPath);
+            }
         }
 
         public void setConfigAttributeValue(string attrValue, string attrName, params string[] paramList)
@@ -153,8 +156,11 @@ namespace Configuration
                 return;
             }
 
-            node.Attributes[attrName].Value = attrValue;
-            doc.Save(configPath);
+            ((XmlElement)node).SetAttribute(attrName, attrValue);
+            if (configPath != null)
+            {
+                doc.Save(configPath);
+            }
         }
 
 
@@ -192,7 +198,12 @@ namespace Configuration
                 return null;
             }
 
-            return node.Attributes[attrName].Value;
+            if (node.Attributes[attrName] != null)
+            {
+                return node.Attributes[attrName].Value;
+            }
+
+            return "";
         }
 
         private XmlNode getSubNodebyIndex(int index, string subNodeName, params string[] paramList)
